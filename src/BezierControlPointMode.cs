@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Unity stores enum fields as integers, so reordering these values changes saved data.
+/// </summary>
+public enum BezierControlPointMode {
+	Free,
+	Aligned,
+	Mirrored
+}
