@@ -36,6 +36,7 @@ public class CarPhysics : MonoBehaviour {
 	{
 		// Signed speed along the car's facing: positive going forward, negative when reversing.
 		Speed = Vector3.Dot (thisRigidbody.velocity, thisTransform.forward);
+		Config.DistanceKM += Mathf.Abs (Speed) * Time.deltaTime / 1000f;
 		
 		// The peak speed is only recorded while MissionStep is 0.
 		if (Speed > Config.MaxSpeed && Config.MissionStep == 0)

@@ -38,6 +38,8 @@ public class IntroCamScript : MonoBehaviour {
 		mainCamera.GetComponent<AudioListener>().enabled = false;
 
 		stuffToEnable.SetActive(true);
+		Config.Step = 7;
+		((ManageMission) GameObject.Find("Missions").GetComponent(typeof(ManageMission))).showSkipButton();
 
 		myFollower = GetComponent<PointFollow3D>();
 
@@ -65,7 +67,7 @@ public class IntroCamScript : MonoBehaviour {
 	public void Finish(){
 
 		Config.showIntro = false;
-		Config.Step = 0;
+		Config.Step = RaceStep.WaitPlayer;
 
 		mainCamera.enabled = true;
 		mainCamera.GetComponent<AudioListener>().enabled = true;

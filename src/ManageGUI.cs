@@ -204,6 +204,9 @@ public class ManageGUI : MonoBehaviour
 			size_ToolX = size_OneBTX;
 			posYTool = 5.0f * Config.HeightRatio;
 
+			myMove = (PlayerMove)GameObject.Find ("Player").GetComponent (typeof(PlayerMove));
+			myMove.StartMe ();
+
 		}
 
 		private void Start ()

@@ -81,6 +81,7 @@ public class ManageMission : MonoBehaviour
 
     public void onClickedSkipIntro()
     {
+        FindObjectOfType<IntroCamScript>().Finish();
     }
 
     /// <summary>

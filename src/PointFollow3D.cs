@@ -228,7 +228,7 @@ public class PointFollow3D : MonoBehaviour {
 		object1Alpha += (object1TargetAlpha - object1Alpha) * Time.deltaTime * fadeSpeed * fade1Speed;
 		object2Alpha += (object2TargetAlpha - object2Alpha) * Time.deltaTime * fadeSpeed * fade2Speed;
 		object3Alpha += (object3TargetAlpha - object3Alpha) * Time.deltaTime * fadeSpeed * fade3Speed;
-		object4Alpha += (object4targetAlpha - object4Alpha) * Time.deltaTime * fadeSpeed * 2.8f;
+		object4Alpha += (object4targetAlpha - object4Alpha) * Time.deltaTime * fadeSpeed * fade4Speed;
 
 		// These are material assets, so every renderer using one fades together.
 		if (fade1) { fade1.SetColor("_Color", new Color(1f, 1f, 1f, object1Alpha)); }

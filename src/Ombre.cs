@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Shadow blob under an object; DetailShow keeps a reference to it.
+/// </summary>
+public class Ombre : MonoBehaviour {
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class Siren : MonoBehaviour {
+
+	public void Play () {
+		audio.Play();
+	}
+
+	public void Stop () {
+		audio.Stop();
+	}
+}
