@@ -19,7 +19,7 @@ public static class Program
 		Host.Frame();
 		Show("intro skipped, step " + Config.Step + ", car at " + scene.Player.transform.position);
 
-		scene.Hold(scene.LeftPad, 0.5f, 1f);
+		scene.Hold(scene.LeftPad, 0.5f, 0.95f);
 		Host.RunFor(3f);
 		scene.Release();
 		Host.Frame();
@@ -30,7 +30,7 @@ public static class Program
 		Show("briefing: " + scene.Briefing());
 		Host.RunFor(4f);
 		scene.Manage.onClickLaunchMission();
-		scene.Hold(scene.LeftPad, 0.5f, 1f);
+		scene.Hold(scene.LeftPad, 0.5f, 0.95f);
 		Host.RunFor(1f);
 		Show("mission 1 launched, step " + Config.Step);
 		for (int i = 0; i < 1000 && Config.Step != 9; i++)
