@@ -21,6 +21,7 @@ public class GameScene
 		Host.Reset();
 		typeof(Config).TypeInitializer.Invoke(null, null);
 		StarsOne.allStars.Clear();
+		GoogleAnalytics.Instance.Logged.Clear();
 	}
 
 	/// <summary>Where mission n (1 to 24) starts: a grid across the map.</summary>
@@ -283,7 +284,7 @@ public class GameScene
 			GameObject point = Child(scenery, "IntroPos" + (i + 1));
 			point.transform.position = new Vector3(0f, 60f, i * 100f);
 			chain[i] = point.AddComponent<CamIntroPos>();
-			chain[i].speed = 20f;
+			chain[i].speed = intro == IntroSpline ? 0.2f : 20f;
 			if (last != null) last.nextPos = chain[i];
 			last = chain[i];
 		}
