@@ -15,11 +15,15 @@ public class GameScene
 	public StartMission[] Starts = new StartMission[24];
 	public StarsOne[] Stars = new StarsOne[10];
 
+	// Config's values at launch, put back by Reset (the runtime does not run a static constructor twice).
+	static readonly System.Reflection.FieldInfo[] configFields = typeof(Config).GetFields();
+	static readonly object[] configDefaults = System.Array.ConvertAll(configFields, f => f.GetValue(null));
+
 	/// <summary>Clears the engine and the game's static state, as a fresh launch of the game.</summary>
 	public static void Reset()
 	{
 		Host.Reset();
-		typeof(Config).TypeInitializer.Invoke(null, null);
+		for (int i = 0; i < configFields.Length; i++) configFields[i].SetValue(null, configDefaults[i]);
 		StarsOne.allStars.Clear();
 		GoogleAnalytics.Instance.Logged.Clear();
 	}

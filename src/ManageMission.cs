@@ -103,6 +103,9 @@ public class ManageMission : MonoBehaviour
         starsMain = GameObject.Find("MainStars").GetComponent<StarsMain>();
         myGyro = myPlayer.GetComponent<GyroManage>();
         myCam = (CameraMove)GameObject.Find("Main Camera").GetComponent(typeof(CameraMove));
+        // Aborting a prelaunch restores without a setup: start from the scene's values.
+        old_speed = myCarControl.maxSpeed;
+        old_CamAngleY = myCam.AngleDefault;
         // Debug path: takes TestMission straight into play without the prelaunch and loading
         // screen.
         if (DirectLaunch)
@@ -268,7 +271,8 @@ public class ManageMission : MonoBehaviour
             myLoadingMissionGui.showLoadingMission(false, 0);
             allControl.SetActive(true);
             Config.showGUI = true;
-            Config.Step = 1;
+            // Waits for the throttle: the cleared mission still runs its Update until the frame ends.
+            Config.Step = RaceStep.WaitPlayer;
             b = true;
         }
 

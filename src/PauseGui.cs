@@ -191,12 +191,11 @@ public class PauseGui : MonoBehaviour {
 			
 			Debug.Log ("unpause:  last step = " + Config.LastStep + " SIC=" + 7);
 			
-			// When the saved step is 7, the controls stay hidden and the skip button returns
-			// instead.
-			if (Config.LastStep != 7) {
-				allControl.SetActive (true);
-				Config.showGUI = true;
-			} else {
+			// The controls come back as they were during the intro (nothing else shows them after
+			// it); when the saved step is 7 the skip button returns too.
+			allControl.SetActive (true);
+			Config.showGUI = true;
+			if (Config.LastStep == 7) {
 				myWrite.Clear ();
 				myMissions.showSkipButton ();
 			}

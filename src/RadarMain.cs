@@ -59,6 +59,7 @@ public class RadarMain : MonoBehaviour {
 		myCameraMove.setResetView(true);	
 	}
 	private void ActiveGyro(){
+		waitBeforeStart=-1f;
 		myGyro.SetForceGyro(true);
 	}
 	
@@ -77,8 +78,8 @@ public class RadarMain : MonoBehaviour {
 	}
 
 	private void Update () {
-		// For the first 2.4 seconds the player is held braked and the camera kept in the intro
-		// view.
+		// For the first 2.4 seconds, or until the lights come on, the player is held braked and the
+		// camera kept in the intro view.
 		if(waitBeforeStart>=0){
 			waitBeforeStart-=Time.deltaTime;
 			playerMove.Reset(false);

@@ -27,7 +27,7 @@ namespace BralaRa
 		/// </summary>
 		public Vector3 pointAtTime(float t){
 			//cubic bezier equation
-			return ( (2f*(start-end)  + 3f*(endHand-startHand)) * Mathf.Pow(t,3) ) + ( 3f*(end-startHand - 2f*endHand) * Mathf.Pow(t,2) ) + (3f*endHand*t) + start;
+			return ( (2f*(start-end)  + 3f*(startHand-endHand)) * Mathf.Pow(t,3) ) + ( 3f*(end-start - 2f*startHand + endHand) * Mathf.Pow(t,2) ) + (3f*startHand*t) + start;
 		}
 		
 		public Vector3 doPointAtTime(float t)

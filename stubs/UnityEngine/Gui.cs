@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: immediate-mode GUI (nothing drawn: texts are recorded for Host.Labels,
+// Stand-in for the Unity engine: immediate-mode GUI (nothing drawn: texts and textures are recorded for Host.Labels and Host.Drawn,
 // buttons answer the host's pending click), GUI styles and skins, GUITexture.
 using System;
 using System.Collections.Generic;
@@ -24,7 +24,7 @@ namespace UnityEngine
 		public static void Label(Rect position, string text) { Record(text); }
 		public static void Label(Rect position, string text, GUIStyle style) { Record(text); }
 		public static void Box(Rect position, string text) { Record(text); }
-		public static void DrawTexture(Rect position, Texture image) { }
+		public static void DrawTexture(Rect position, Texture image) { Host.drawn.Add((image, position, matrix)); }
 		public static bool Button(Rect position, string text) { return Button(position, text, skin.GetStyle("button")); }
 
 		public static bool Button(Rect position, string text, GUIStyle style)
@@ -38,7 +38,7 @@ namespace UnityEngine
 			return true;
 		}
 
-		static void Record(string text) { if (!string.IsNullOrEmpty(text)) Host.labels.Add(text); }
+		static void Record(string text) { if (!string.IsNullOrEmpty(text)) { Host.labels.Add(text); Host.labelColors.Add(color); } }
 
 		internal static void BeginPass() { skinSet = null; color = Color.white; matrix = Matrix4x4.identity; }
 		internal static void Reset() { BeginPass(); defaultSkin = new GUISkin(); }

@@ -14,6 +14,8 @@ namespace UnityEngine
 		internal static readonly List<Component> components = new List<Component>();
 		internal static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
 		internal static readonly List<string> labels = new List<string>();
+		internal static readonly List<Color> labelColors = new List<Color>();
+		internal static readonly List<(Texture texture, Rect position, Matrix4x4 matrix)> drawn = new List<(Texture, Rect, Matrix4x4)>();
 		internal static bool loaded;
 		internal static Vector2? click;
 		internal static MonoBehaviour guiCurrent;
@@ -25,6 +27,10 @@ namespace UnityEngine
 		static double fixedClock;
 
 		public static IList<string> Labels { get { return labels.AsReadOnly(); } }
+		// The GUI.color each of those labels was drawn with.
+		public static IList<Color> LabelColors { get { return labelColors.AsReadOnly(); } }
+		// Textures drawn in the last OnGUI pass, with the GUI matrix they were drawn under.
+		public static IList<(Texture texture, Rect position, Matrix4x4 matrix)> Drawn { get { return drawn.AsReadOnly(); } }
 		public static string PrefsFile { get; set; } = Path.Combine(Path.GetTempPath(), "unity-standin-playerprefs.txt");
 		public static string ResourcesFolder { get; set; } = Path.Combine(AppContext.BaseDirectory, "Resources");
 		public static string LoadedLevel { get; internal set; }
@@ -33,7 +39,7 @@ namespace UnityEngine
 		{
 			foreach (GameObject g in objects) g.destroyed = true;
 			foreach (Component c in components) c.destroyed = true;
-			objects.Clear(); components.Clear(); assets.Clear(); invokes.Clear(); destroys.Clear(); labels.Clear();
+			objects.Clear(); components.Clear(); assets.Clear(); invokes.Clear(); destroys.Clear(); labels.Clear(); labelColors.Clear(); drawn.Clear();
 			loaded = false; click = null; guiCurrent = null; fixedClock = 0; LoadedLevel = null;
 			Time.Reset();
 			Input.Reset();
@@ -200,7 +206,8 @@ namespace UnityEngine
 
 		static void GuiPass()
 		{
-			labels.Clear();
+			labels.Clear(); labelColors.Clear();
+			drawn.Clear();
 			foreach (MonoBehaviour mb in Live().Where(m => Find(m.GetType(), "OnGUI", 0) != null).OrderBy(m => m.guiDepth))
 			{
 				if (!mb.live) continue;
