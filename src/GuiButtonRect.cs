@@ -4,32 +4,19 @@ using UnityEngine;
 /// Map button: holding a touch in myRect (screen coordinates, y up) shows the whole map, release
 /// hides it.
 /// </summary>
-public class GuiButtonRect : MonoBehaviour {
+public class GuiButtonRect : GuiTouch {
 
 	public Rect myRect;
 
-	private PlayerMove myMove;
-	private int fingerId = -1;
-
-	public void StartMe () {
-		myMove = (PlayerMove)GameObject.Find("Player").GetComponent(typeof(PlayerMove));
-		fingerId = -1;
+	protected override bool HitTest (Touch t) {
+		return myRect.Contains(t.position);
 	}
 
-	private void Update () {
-		bool held = false;
-		for (int i = 0; i < Input.touchCount; i++) {
-			Touch t = Input.GetTouch(i);
-			if (t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled) continue;
-			if (fingerId == -1 && myRect.Contains(t.position)) {
-				fingerId = t.fingerId;
-				myMove.ShowMap(true);
-			}
-			if (t.fingerId == fingerId) held = true;
-		}
-		if (!held && fingerId != -1) {
-			fingerId = -1;
-			myMove.ShowMap(false);
-		}
+	protected override void Press (Touch t) {
+		myMove.ShowMap(true);
+	}
+
+	protected override void Release () {
+		myMove.ShowMap(false);
 	}
 }

@@ -4,39 +4,23 @@ using UnityEngine;
 /// Steering wheel: turning a touch around the wheel's centre steers, maxAngle degrees from where
 /// the touch started giving full lock (clockwise is right); release gives 0.
 /// </summary>
-public class GuiSteerWheel : MonoBehaviour {
+public class GuiSteerWheel : GuiTouch {
 
 	public float maxAngle = 90f;
 
-	private GUITexture myTexture;
-	private PlayerMove myMove;
-	private int fingerId = -1;
 	private float startAngle;
 
-	public void StartMe () {
-		myTexture = (GUITexture)GetComponent(typeof(GUITexture));
-		myMove = (PlayerMove)GameObject.Find("Player").GetComponent(typeof(PlayerMove));
-		fingerId = -1;
+	protected override void Press (Touch t) {
+		startAngle = AngleOf(t.position);
 	}
 
-	private void Update () {
-		bool held = false;
-		for (int i = 0; i < Input.touchCount; i++) {
-			Touch t = Input.GetTouch(i);
-			if (t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled) continue;
-			if (fingerId == -1 && myTexture.HitTest(t.position)) {
-				fingerId = t.fingerId;
-				startAngle = AngleOf(t.position);
-			}
-			if (t.fingerId != fingerId) continue;
-			held = true;
-			float a = Mathf.DeltaAngle(startAngle, AngleOf(t.position));
-			myMove.Turn(Mathf.Clamp(-a / maxAngle, -1f, 1f));
-		}
-		if (!held && fingerId != -1) {
-			fingerId = -1;
-			myMove.Turn(0f);
-		}
+	protected override void Hold (Touch t) {
+		float a = Mathf.DeltaAngle(startAngle, AngleOf(t.position));
+		myMove.Turn(Mathf.Clamp(-a / maxAngle, -1f, 1f));
+	}
+
+	protected override void Release () {
+		myMove.Turn(0f);
 	}
 
 	private float AngleOf (Vector2 p) {

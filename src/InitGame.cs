@@ -28,8 +28,5 @@ public class InitGame : MonoBehaviour {
 		ManageGUI myGui = GameObject.Find("GuiControl").GetComponent<ManageGUI>();
 		myGui.guiSteerPad.gameObject.SetActive(Config.PadMode == 2);
 		myGui.guiRightPad.gameObject.SetActive(Config.PadMode == 1);
-
-		ManageQuality myQuality = GameObject.Find("Fps").GetComponent<ManageQuality>();
-		myQuality.SetQuality((Config.Quality + 1) / 2f);
 	}
 }

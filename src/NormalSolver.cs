@@ -11,7 +11,7 @@ public static class NormalSolver {
 	{
 		Vector3[] vertices = mesh.vertices;
 		int[] triangles = mesh.triangles;
-		float cosLimit = (float)System.Math.Cos(angle * System.Math.PI / 180.0);
+		float cosLimit = Mathf.Cos(angle * Mathf.Deg2Rad);
 
 		// Face normals, and which faces touch each vertex index and each position.
 		int nbTri = triangles.Length / 3;

@@ -14,9 +14,9 @@ public class Param2Point {
 	{
 		float dx = to.x - from.x;
 		float dz = to.z - from.z;
-		distanceXZ = (float)System.Math.Sqrt(dx * dx + dz * dz);
+		distanceXZ = Mathf.Sqrt(dx * dx + dz * dz);
 		distanceY = to.y - from.y;
-		float a = (float)(System.Math.Atan2(dx, dz) * 180.0 / System.Math.PI) - headingY;
+		float a = Mathf.Atan2(dx, dz) * Mathf.Rad2Deg - headingY;
 		a %= 360f;
 		if (a > 180f) a -= 360f;
 		else if (a < -180f) a += 360f;
@@ -25,6 +25,6 @@ public class Param2Point {
 
 	public float maxDistance()
 	{
-		return System.Math.Max(distanceXZ, System.Math.Abs(distanceY));
+		return Mathf.Max(distanceXZ, Mathf.Abs(distanceY));
 	}
 }

@@ -10,7 +10,7 @@ public static class Utils {
 		float dx = a.x - b.x;
 		float dy = a.y - b.y;
 		float dz = a.z - b.z;
-		return (float)System.Math.Sqrt(dx * dx + dy * dy + dz * dz);
+		return Mathf.Sqrt(dx * dx + dy * dy + dz * dz);
 	}
 
 	// Index of the mission with this Id in Config.AllMissions, -1 if none.
