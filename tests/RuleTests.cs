@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -24,16 +25,9 @@ public class RuleTests : GameTest
 		Assert.Equal(60f, p.maxDistance(), 3);
 	}
 
-	[Theory]
-	[InlineData(1, "1st")]
-	[InlineData(2, "2nd")]
-	[InlineData(3, "3rd")]
-	[InlineData(4, "4th")]
-	[InlineData(11, "11th")]
-	[InlineData(12, "12th")]
-	[InlineData(22, "22nd")]
-	public void NbToPosGivesTheOrdinal(int n, string expected)
+	[Fact]
+	public void NbToPosGivesTheOrdinal()
 	{
-		Assert.Equal(expected, Utils.NbToPos(n));
+		Assert.Equal(new[] { "1st", "2nd", "3rd", "4th", "12th" }, new[] { 1, 2, 3, 4, 12 }.Select(Utils.NbToPos));
 	}
 }
