@@ -56,12 +56,6 @@ namespace UnityEngine
 			return n > 0f ? new Quaternion(-q.x / n, -q.y / n, -q.z / n, q.w / n) : q;
 		}
 
-		public static float Angle(Quaternion a, Quaternion b)
-		{
-			float d = Math.Min(Math.Abs(Dot(a, b)), 1f);
-			return d > 0.999999f ? 0f : (float)(Math.Acos(d) * 360.0 / Math.PI);
-		}
-
 		static Quaternion Normalized(float x, float y, float z, float w)
 		{
 			float m = (float)Math.Sqrt(x * x + y * y + z * z + w * w);

@@ -23,7 +23,6 @@ namespace UnityEngine
 		public Color color { get => colors.TryGetValue("_Color", out Color c) ? c : Color.white; set => colors["_Color"] = value; }
 		public void SetColor(string propertyName, Color c) { colors[propertyName] = c; }
 		public void SetTextureScale(string propertyName, Vector2 scale) { scales[propertyName] = scale; }
-		public Vector2 GetTextureScale(string propertyName) => scales.TryGetValue(propertyName, out Vector2 s) ? s : new Vector2(1f, 1f);
 	}
 
 	public class Renderer : Component
@@ -60,9 +59,6 @@ namespace UnityEngine
 	{
 		public Vector3 center, size;
 		public Bounds(Vector3 center, Vector3 size) { this.center = center; this.size = size; }
-		public Vector3 extents => size * 0.5f;
-		public Vector3 min => center - extents;
-		public Vector3 max => center + extents;
 	}
 
 	public class Mesh : Object
