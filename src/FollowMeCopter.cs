@@ -228,6 +228,7 @@ public class FollowMeCopter : MonoBehaviour {
 		} else {
 			Config.winNbStar = 1; // nb etoile gagné
 		}
+		Config.winScore = ff.ToString("F1");
 		myWrite.changeTextFin();
 	}
 	

@@ -62,7 +62,7 @@ public class ManageMission : MonoBehaviour
 
     /// <summary>
     /// Car max speed and camera angle saved by SetupMission(true) and restored by
-    /// SetupMission(false); a second setup without a restore overwrites them with mission values.
+    /// SetupMission(false).
     /// </summary>
     private float old_speed;
     private float old_CamAngleY;
@@ -117,7 +117,6 @@ public class ManageMission : MonoBehaviour
             // Relies on Config.AllMissions already being built; otherwise the index lookup fails.
             Config.currentMISSION = Config.AllMissions[posTab];
             Config.nbMission = currentMissionStart.nbMission;
-            SetupMission(true);
 
             if (DirectWin)
             {

@@ -414,10 +414,14 @@ public class MissionTests : GameTest
 		FollowMeCopter heli = ai.GetComponent<FollowMeCopter>();
 		Vector3 o = ai.position;
 		float aside = 0f;
-		Trail(ai, 45.2f, 40f, () => { aside = Mathf.Max(aside, Mathf.Abs(ai.position.x - o.x)); return !heli.stilLScoring; });
+		Func<bool> scored = () => { aside = Mathf.Max(aside, Mathf.Abs(ai.position.x - o.x)); return !heli.stilLScoring; };
+		Trail(ai, 45.2f, 4f, scored);
+		Trail(ai, 20f, 40f, scored);
 		Assert.True(aside > 8f);
 		Assert.True(ai.position.z > o.z + 100f);
 		Assert.Equal(3, Config.winNbStar);
+		string rated = Config.currentScore.ToString("F1");
+		Assert.Equal("30.0", rated);
 		Host.Frame();
 		Assert.Contains("Nobody can outrun you !", Host.Labels);
 		Trail(ai, 150f, 30f, () => !heli.stillFlying);
@@ -429,6 +433,7 @@ public class MissionTests : GameTest
 
 		Assert.Equal(9, Config.Step);
 		Assert.Equal(3, PlayerPrefs.GetInt("mission_3", 0));
+		Assert.Equal("Max Distance : " + rated + " m", GameObject.Find("WinBox").GetComponent<WinGui>().myScore.text);
 		Host.RunFor(4f, 0.05f);
 		Assert.InRange(GameObject.Find("ai_pale1").GetComponent<HeliRotateY>().getSpeed(), 20f, 60f);
 	}

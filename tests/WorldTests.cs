@@ -273,7 +273,10 @@ public class WorldTests : GameTest
 		scene.Manage.TestMission = scene.Starts[4];
 		scene.Manage.DirectWin = !lose;
 		scene.Manage.DirectLost = lose;
+		scene.Starts[4].Speed_M = 22f;
+		scene.Starts[4].CamAngleY = 16f;
 		Host.Frame();
+		Assert.Equal(22f, scene.Player.GetComponent<CarControl>().maxSpeed);
 		Assert.Equal(5, Config.currentMISSION.Id);
 		Assert.Equal(2, Config.MissionStep);
 		Assert.False(scene.Starts[0].gameObject.activeSelf);
@@ -281,6 +284,9 @@ public class WorldTests : GameTest
 		Assert.Equal(5, Config.Step);
 		Host.RunFor(0.3f);
 		Assert.Equal(lose ? 6 : 9, Config.Step);
+		if (lose) scene.Manage.onClickLostEndAbort(); else scene.Manage.onClickWinEndMission();
+		Assert.Equal(40f, scene.Player.GetComponent<CarControl>().maxSpeed);
+		Assert.Equal(12f, scene.MainCamera.GetComponent<CameraMove>().AngleDefault);
 	}
 
 	[Fact]
