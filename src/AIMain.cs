@@ -241,6 +241,7 @@ public class AIMain : MonoBehaviour
     {
         aiMainFinished = true;
         myAIMove.Stop();
+        isProcessing = false;
     }
 
     /// <summary>

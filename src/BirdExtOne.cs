@@ -186,6 +186,8 @@ public class BirdExtOne : MonoBehaviour {
 			myParam2Point.calculParam(thisTransform.position,currentGoal,thisTransform.eulerAngles.y);
 			
 			tmpAngle = thisTransform.eulerAngles;
+			// Euler z reads back as 0..360, so a negative bank is brought back below zero.
+			if (tmpAngle.z > 180f) tmpAngle.z -= 360f;
 			if (myParam2Point.angleXZ < 0) {
 				tmpAngle.y = thisTransform.eulerAngles.y - RotateY * Time.fixedDeltaTime;
 				// The bank angle tilts by 70 degrees per second until it is within 10 degrees of

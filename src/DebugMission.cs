@@ -25,11 +25,11 @@ public class DebugMission : MonoBehaviour
 		float wButton = Screen.width * 0.05f ;
 
 		if (GUI.Button(new Rect(Screen.width /2f, 0, wButton, wButton * 0.3f), "--")){
-			nbmission -- ;
+			if (nbmission > 1) nbmission -- ;
 		}
 
 		if (GUI.Button(new Rect(Screen.width /2f + wButton * 1.1f, 0, wButton, wButton * 0.3f), "++")){
-			nbmission ++ ;
+			if (nbmission < allLevelPositions.Length) nbmission ++ ;
 		}
 
 		// lbl

@@ -12,7 +12,7 @@ public class HeliScratch : MonoBehaviour {
 	}
 	
 	void Update () {
-		// Counter stops near 0.95 s and resets on each hit.
+		// Counter stops near 0.95 s; a hit plays only once it is reached, and resets it.
 		if (timeBTW2Plop < 0.95f) {
 			timeBTW2Plop += Time.deltaTime;
 		}
@@ -22,7 +22,7 @@ public class HeliScratch : MonoBehaviour {
 	void OnCollisionEnter(Collision check) {
 		if (Config.Step != 1) return;
 		
-		if (check.gameObject.layer == 8)
+		if (check.gameObject.layer == 8 && timeBTW2Plop >= 0.95f)
 		{
 			myAudio.Play();
 			timeBTW2Plop = 0f;

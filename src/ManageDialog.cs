@@ -46,7 +46,7 @@ public class ManageDialog : MonoBehaviour {
 			WinUI.SetActive (true);
 		} else {
 			Canvas.SetActive (false);
-			LoadingMission.SetActive (false);
+			WinUI.SetActive (false);
 		}
 		LoadingMission.SetActive (false);
 		LostUI.SetActive (false);
@@ -59,7 +59,7 @@ public class ManageDialog : MonoBehaviour {
 			LostUI.SetActive (true);
 		} else {
 			Canvas.SetActive (false);
-			LoadingMission.SetActive (false);
+			LostUI.SetActive (false);
 		}
 		LoadingMission.SetActive (false);
 		WinUI.SetActive (false);

@@ -14,7 +14,7 @@ public class StarsOne : MonoBehaviour {
 
 	void Awake()
 	{
-		// This static list keeps growing with every Awake and never removes anything.
+		// Each star leaves this static list again when it is destroyed.
 		allStars.Add(this);
 		
 		myStars = GameObject.Find("MainStars").GetComponent<StarsMain>();
@@ -27,6 +27,11 @@ public class StarsOne : MonoBehaviour {
 			Available = false;
 			gameObject.SetActive(false);
 		}
+	}
+
+	void OnDestroy()
+	{
+		allStars.Remove(this);
 	}
 
 	void OnTriggerEnter(Collider check)

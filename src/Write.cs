@@ -131,6 +131,8 @@ public class Write : MonoBehaviour {
 		// ecrireLimit sets labelLimit false again, so the line above changes nothing.
 		ecrireLimit(false, string.Empty);
 		radarAlert = false;
+		activeAlert = false;
+		beginCountAlert = 0f;
 		hasFailedExplication = false;
 	}
 	
@@ -184,6 +186,8 @@ public class Write : MonoBehaviour {
 		deltaIntro=time;
 		labelIntro=true;
 		initLabelIntro=false;
+		// The intro sets the shared style's size and colour, so the status label is measured again.
+		initLabelTopLeft=false;
 		msgIntro = msg;
 	}
 	

@@ -130,5 +130,12 @@ public class HudTests : GameTest
 		Config.MissionStep = 0;
 		Host.Frame();
 		Assert.Empty(Host.Labels);
+
+		write.ecrireTopLeft("Tail", 1, false);
+		Host.Frame();
+		write.ecrireIntro("Intro", 0.5f);
+		Host.RunFor(1f);
+		Assert.Equal(new[] { "Tail" }, Host.Labels);
+		Assert.Equal(Mathf.RoundToInt(19f * Config.WidthRatio), Config.guiskin.GetStyle("GameLabelTopLeft").fontSize);
 	}
 }

@@ -429,7 +429,7 @@ public class MissionTests2 : GameTest
 		b.AddComponent<Animation>();
 		BirdExtOne bird = b.AddComponent<BirdExtOne>();
 		bird.birdSound = new[] { new AudioClip() };
-		bird.firstCHECK = Obj("BirdCheck1", new Vector3(-40f, 10f, 100f)).transform;
+		bird.firstCHECK = Obj("BirdCheck1", new Vector3(-25f, 10f, 100f)).transform;
 		bird.verylastCHECK = Obj("BirdCheck2", new Vector3(-40f, 0f, 160f)).transform;
 		Launch(9);
 		Transform sheep = GameObject.Find("Sheep1").transform;
@@ -456,9 +456,14 @@ public class MissionTests2 : GameTest
 		Host.RunFor(0.1f);
 		Assert.Equal("goToFly", Anim("Bird"));
 		Place(new Vector3(-100f, 0.5f, -50f));
-		float top = 0f;
-		RunUntil(() => { top = Mathf.Max(top, b.transform.position.y); return Anim("Bird") == "idle1"; }, 20f);
+		float top = 0f, bank = 0f;
+		RunUntil(() =>
+		{
+			if (b.transform.position.y > top) { top = b.transform.position.y; bank = Mathf.DeltaAngle(0f, b.transform.eulerAngles.z); }
+			return Anim("Bird") == "idle1";
+		}, 20f);
 		Assert.Equal(S.y + 10f, top, 1);
+		Assert.InRange(bank, -5f, 5f);
 		Assert.True(Vector3.Distance(b.transform.position, S + new Vector3(-40f, 0f, 160f)) < 2f);
 
 		Hit("Sheep2");

@@ -64,6 +64,10 @@ public class RoadTests : GameTest
 		road.useSideColliderLeft = road.useSideColliderRight = false;
 		road.updateAll();
 		Assert.True(trigger == null);
+
+		road.addBottom = road.skinSplit_Bottom = road.skinFake_Middle = true;
+		road.updateAll();
+		Assert.Equal(128 * 4, road.GetComponent<MeshFilter>().mesh.vertices.Length);
 	}
 
 	[Fact]
@@ -84,6 +88,9 @@ public class RoadTests : GameTest
 		Assert.Equal(a.strips[last].Count, b.strips[0].Count);
 		for (int k = 0; k < b.strips[0].Count; k++)
 			Near(a.transform.TransformPoint(a.strips[last][k]), b.transform.TransformPoint(b.strips[0][k]));
+
+		foreach (float t in new[] { 0.3f, 1f })
+			Near(a.currentBezier.pointAtTime(t), a.currentBezier.doPointAtTime(t));
 
 		c.updateIDs();
 		Assert.Equal(new[] { 0, 1, 2 }, new[] { a.myID, b.myID, c.myID });

@@ -2289,6 +2289,11 @@ namespace BralaRa
 				if (skinDouble_Bottom || skinSplit_Bottom){
 					bottomSquads*=2;
 				}
+				// With a fake middle the top pass keeps its centre quads, so the split pass
+				// needs two more quads per band of its own.
+				if (skinSplit_Bottom && skinFake_Middle){
+					bottomSquads*=2;
+				}
 				if (skin_Bottom_DoubleSided){
 					bottomSquads*=2;
 				}
@@ -3973,7 +3978,13 @@ namespace BralaRa
 				if (mc==null)
 				{
 					mc=triggerObject.AddComponent<MeshCollider>();
-				}				
+				}
+				else if (mc.sharedMesh!=null)
+				{
+					// The previous trigger mesh is destroyed, as the road mesh is, so rebuilds do
+					// not pile up meshes.
+					DestroyImmediate(mc.sharedMesh);
+				}
 				mc.sharedMesh=newMeshTrigger;
 				
 				if (inheritLayerFromParent)

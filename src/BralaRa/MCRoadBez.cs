@@ -33,9 +33,9 @@ namespace BralaRa
 		public Vector3 doPointAtTime(float t)
 		{
 			Vector3 origo=start;
-			Vector3 handA=startHand;
-			Vector3 handB=endHand;
-			Vector3 lengy=handB;
+			Vector3 handA=start+startHand;
+			Vector3 handB=end+endHand;
+			Vector3 lengy=end;
 			
 			Vector3 onPoint=Vector3.zero;
 			
