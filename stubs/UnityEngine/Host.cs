@@ -239,7 +239,7 @@ namespace UnityEngine
 			{
 				if (c is Transform) return;
 				Disable(c);
-				c.destroyed = true;
+				Release(c);
 				c.gameObject.components.Remove(c);
 			}
 			else obj.destroyed = true;
@@ -251,13 +251,20 @@ namespace UnityEngine
 		{
 			foreach (Transform child in g.transform.children.ToArray()) Kill(child.gameObject);
 			foreach (Component c in g.components.ToArray()) Disable(c);
-			foreach (Component c in g.components) c.destroyed = true;
+			foreach (Component c in g.components.ToArray()) Release(c);
 			g.destroyed = true;
 		}
 
 		static void Disable(Component c)
 		{
 			if (c is MonoBehaviour mb && mb.live) { mb.live = false; Call(mb, "OnDisable"); }
+		}
+
+		// OnDestroy reaches only a behaviour that was awoken, as in Unity.
+		static void Release(Component c)
+		{
+			if (c is MonoBehaviour mb && mb.awoken) Call(mb, "OnDestroy");
+			c.destroyed = true;
 		}
 	}
 }
