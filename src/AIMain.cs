@@ -132,7 +132,7 @@ public class AIMain : MonoBehaviour
         {
             if (countBegin != waitBegin)
             {
-                if (Config.Step == 1)
+                if (Config.Step == RaceStep.Playing)
                 {
                     countBegin += Time.deltaTime;
                     if (countBegin > waitBegin) countBegin = waitBegin;
@@ -261,7 +261,7 @@ public class AIMain : MonoBehaviour
     private void OnTriggerEnter(Collider check)
     {
         // Triggers only count during Config.Step 1 or 5 and before the car has finished.
-        if (!((Config.Step == 1) || (Config.Step == 5)) || aiMainFinished) return;
+        if (!((Config.Step == RaceStep.Playing) || (Config.Step == RaceStep.WaitPlayer)) || aiMainFinished) return;
 
 
         if (check.gameObject.layer == 4 // player
@@ -275,7 +275,7 @@ public class AIMain : MonoBehaviour
     {
         if (generalTraffic || introTraffic) return;
 
-        if (!((Config.Step == 1) || (Config.Step == 5)) || aiMainFinished) return;
+        if (!((Config.Step == RaceStep.Playing) || (Config.Step == RaceStep.WaitPlayer)) || aiMainFinished) return;
 
 
         // Only impacts with a relative speed above 2 count, so light scrapes on traffic do not

@@ -46,7 +46,7 @@ public class BirdExt : MonoBehaviour {
 	private void PlayWolf() {
 		// Reschedules itself every 7 to 11 seconds only while the mission is running and
 		// unfinished; once it returns early the loop ends.
-		if (Config.Step != 1 && Config.Step != 5) return;
+		if (Config.Step != RaceStep.Playing && Config.Step != RaceStep.WaitPlayer) return;
 		
 		if (!isFinished) {
 			// on joue une fois tous les 15 à 25 secondes
@@ -70,7 +70,7 @@ public class BirdExt : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		if (Config.Step != 1 && Config.Step != 5) return;
+		if (Config.Step != RaceStep.Playing && Config.Step != RaceStep.WaitPlayer) return;
 		
 		if (!isFinished) {
 			bool refreshDistance=false;
@@ -110,7 +110,7 @@ public class BirdExt : MonoBehaviour {
 			// are out.
 			Config.currentScore2 = minDist / 1.8f;
 			
-			if (Config.Step != 5) {
+			if (Config.Step != RaceStep.WaitPlayer) {
 				// Step 5 keeps the animals active but freezes the clock.
 				mytime += Time.deltaTime;
 				// on envoi le score au Hud
@@ -120,7 +120,7 @@ public class BirdExt : MonoBehaviour {
 	}
 	
 	public void TouchObject() {
-		if (Config.Step != 1 || isFinished) return;
+		if (Config.Step != RaceStep.Playing || isFinished) return;
 		
 		if (Config.currentMISSION.opt1 == 1f) {
 			myWrite.ecrireTopLeft("You hurt a dog!",1,true);
@@ -200,7 +200,7 @@ public class BirdExt : MonoBehaviour {
 	
 	private void missionEnd() {
 		// If the step has changed during the 3.5 s delay, no win is reported.
-		if (Config.Step != 1) return;
+		if (Config.Step != RaceStep.Playing) return;
 		
 		manageMission.WinMission();
 	}

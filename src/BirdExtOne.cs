@@ -76,7 +76,7 @@ public class BirdExtOne : MonoBehaviour {
 				myCounter += Time.fixedDeltaTime;
 				myCount += Time.fixedDeltaTime;
 				
-				if (Config.Step == 1 || Config.Step == 5) {
+				if (Config.Step == RaceStep.Playing || Config.Step == RaceStep.WaitPlayer) {
 				// on gere l'audio birdSound
 				if (myCounter > 6) {
 					// Negative reset means the next call comes 8 s later.

@@ -35,14 +35,14 @@ public class DodgeMain : MonoBehaviour {
 
 	void Update () {
 		// During Step 1 the score is the number of distinct AI cars hit.
-		if (Config.Step == 1)
+		if (Config.Step == RaceStep.Playing)
 			Config.currentScore = aicars.Count; 
 	}
 
 	public void CollisionAi(AIMain aicar)
 	{
 		// Each AI car counts once, and only during Step 1.
-		if ( Config.Step == 1 && ! aicars.Contains ( aicar ) ) 
+		if ( Config.Step == RaceStep.Playing && ! aicars.Contains ( aicar ) ) 
 		{
 			aicars.Add( aicar );
 			Instantiate (balloonExplode , aicar.transform.position + (Vector3.up * 2.0f ) , aicar.transform.rotation );

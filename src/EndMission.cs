@@ -22,7 +22,7 @@ public class EndMission : MonoBehaviour {
 
 	void OnTriggerEnter(Collider check) 
 	{
-		if ( Config.Step != 1 ) return ;
+		if ( Config.Step != RaceStep.Playing ) return ;
 
 		if ( check.gameObject.layer == 8 && ! isFin ) 
 		{
@@ -42,7 +42,7 @@ public class EndMission : MonoBehaviour {
 	void FIN() {
 			
 		// Checked again because the mission may have ended during the delay.
-		if ( Config.Step != 1 ) return ;
+		if ( Config.Step != RaceStep.Playing ) return ;
 
 
 		// The mission Type selects a handler. WinMission below runs for every type, including ones

@@ -25,7 +25,7 @@ public class FallBridge : MonoBehaviour {
 	{
 		
 		//hock end mission
-		if ( Config.Step != 1 ) return ;
+		if ( Config.Step != RaceStep.Playing ) return ;
 
 		// Only during Step 1 and only for layer 8. Every mission script present on "Mission" is
 		// told it failed.

@@ -57,7 +57,7 @@ public class FollowCar : MonoBehaviour {
 	{
 		// While waitBegin is nonzero, tracking waits that long into Step 1. countBegin is clamped
 		// to waitBegin, so the equality check ends the wait, and it is never reset.
-		if ( waitBegin != 0 && countBegin != waitBegin && Config.Step == 1 ) 
+		if ( waitBegin != 0 && countBegin != waitBegin && Config.Step == RaceStep.Playing ) 
 		{
 			countBegin += Time.deltaTime ;
 
@@ -65,7 +65,7 @@ public class FollowCar : MonoBehaviour {
 			else return ;
 		}
 
-		if ( Config.Step != 1 ) return ;
+		if ( Config.Step != RaceStep.Playing ) return ;
 
 		// Distance is measured on the ground plane (x, z), ignoring height.
 		v2Heli.x = myCar.position.x ;
@@ -119,7 +119,7 @@ public class FollowCar : MonoBehaviour {
 
 	private void missionOK( )
 	{
-		if ( Config.Step != 1 ) return ;
+		if ( Config.Step != RaceStep.Playing ) return ;
 
 		float score = maxDistance;
 		

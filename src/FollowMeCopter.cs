@@ -100,7 +100,7 @@ public class FollowMeCopter : MonoBehaviour {
 		// Optional start delay: while counting up to waitBegin during step 1 the whole frame is
 		// skipped; clamping countBegin to waitBegin makes this block run only until the delay is
 		// spent.
-		if (waitBegin != 0 && countBegin != waitBegin && Config.Step == 1) {
+		if (waitBegin != 0 && countBegin != waitBegin && Config.Step == RaceStep.Playing) {
 			countBegin += Time.deltaTime;
 			if (countBegin > waitBegin) {
 				countBegin = waitBegin;
@@ -109,7 +109,7 @@ public class FollowMeCopter : MonoBehaviour {
 			}
 		}
 		
-		if (Config.Step == 1 && !isFinnished) {
+		if (Config.Step == RaceStep.Playing && !isFinnished) {
 			if (!once) {
 				once = true;
 				aiHeli.audio.Play();
@@ -134,7 +134,7 @@ public class FollowMeCopter : MonoBehaviour {
 			if (wait1sec < 3f) {
 				wait1sec += Time.deltaTime;
 			} else {
-				if (Config.Step == 1) {
+				if (Config.Step == RaceStep.Playing) {
 					// si on dépasse la distance limite alors on perd !!
 					if (distance > DistanceFailed) {
 						missionFailed();

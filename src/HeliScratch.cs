@@ -20,7 +20,7 @@ public class HeliScratch : MonoBehaviour {
 
 	// si l'heli touche un objet
 	void OnCollisionEnter(Collision check) {
-		if (Config.Step != 1) return;
+		if (Config.Step != RaceStep.Playing) return;
 		
 		if (check.gameObject.layer == 8 && timeBTW2Plop >= 0.95f)
 		{

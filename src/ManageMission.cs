@@ -216,7 +216,7 @@ public class ManageMission : MonoBehaviour
         // Start markers are hidden during play so another mission cannot be triggered.
         this.ActiveAllMissions(false);
 
-        Config.Step = 5;
+        Config.Step = RaceStep.WaitPlayer;
         Config.MissionStep = 2;
 
         //show gui
@@ -440,7 +440,7 @@ public class ManageMission : MonoBehaviour
         myWinGui.showWin(false);
         this.ClearMission();
         myWrite.Clear();
-        Config.Step = 5;
+        Config.Step = RaceStep.WaitPlayer;
         Config.MissionStep = 0;
         this.ActiveAllMissions(true);
         allControl.SetActive(true);
@@ -472,7 +472,7 @@ public class ManageMission : MonoBehaviour
         {
             this.SpawnCar(null, false);
             Config.showGUI = true;
-            Config.Step = 1;
+            Config.Step = RaceStep.Playing;
             allControl.SetActive(true);
         }
     }
@@ -547,7 +547,7 @@ public class ManageMission : MonoBehaviour
     {
         myLoadingMissionGui.showLoadingMission(false, 1);
 
-        Config.Step = 5;
+        Config.Step = RaceStep.WaitPlayer;
         Config.MissionStep = 0;
         allControl.SetActive(true);
         Config.showGUI = true;

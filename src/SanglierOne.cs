@@ -79,7 +79,7 @@ public class SanglierOne : MonoBehaviour {
 		
 		// The mesh toggle above runs in every Step; movement and activation only run when Step is
 		// 1.
-		if (Config.Step != 1)
+		if (Config.Step != RaceStep.Playing)
 			return;
 
 		// isOnceActivate makes activation happen once; after the walk ends the boar never starts
@@ -145,7 +145,7 @@ public class SanglierOne : MonoBehaviour {
 	void OnCollisionEnter(Collision check)
 	{
 		// isDead keeps one boar from counting more than once.
-		if (Config.Step != 1 || isDead)
+		if (Config.Step != RaceStep.Playing || isDead)
 			return;
 
 		if (check.gameObject.layer == 8)

@@ -56,7 +56,7 @@ public class StartMission : MonoBehaviour {
 	void OnTriggerStay(Collider check)
 	{
 		// Launching is allowed only when Step is 1 or 5.
-		if (Config.Step != 1 && Config.Step != 5)
+		if (Config.Step != RaceStep.Playing && Config.Step != RaceStep.WaitPlayer)
 			return;
 
 		if (check.gameObject.layer == 8)

@@ -48,7 +48,7 @@ public class WolfOne : MonoBehaviour {
 		vGoal = currentCheck.transform.position;
 	}
 	void FixedUpdate () {
-		if (Config.Step != 1 || isOut) return;
+		if (Config.Step != RaceStep.Playing || isOut) return;
 		
 		if (stepAnim == 0) {
 			// idle
@@ -147,7 +147,7 @@ public class WolfOne : MonoBehaviour {
 	
 	// si l'heli touche un objet
 	void OnCollisionEnter(Collision check) {
-		if (Config.Step != 1 || isOut) return;
+		if (Config.Step != RaceStep.Playing || isOut) return;
 		
 		if (check.gameObject.layer == 8)
 		{

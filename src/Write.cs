@@ -158,7 +158,7 @@ public class Write : MonoBehaviour {
 			// calcul distance avec trigger
 			myParam2Point.calculParam(radarFrom.position, radarTarget.position, radarFrom.eulerAngles.y);
 			
-			if (radarAlert && Config.Step == 1)
+			if (radarAlert && Config.Step == RaceStep.Playing)
 			{
 				// The wrong-way state turns on after more than 2 s facing over 90° off the target
 				// and turns off as that time drains at 1.5x speed, e.g. 2.1 s drains in 1.4 s.
