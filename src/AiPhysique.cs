@@ -143,10 +143,9 @@ public class AiPhysique : MonoBehaviour
 			vitesseZ = attenuation(vitesseZ, ATTENUATION_TRANSLATION * delatTime);
 		}
 
-		// 0.0174532924 converts degrees to radians; forward motion follows the current yaw on X
-		// and Z.
-		moveVel.x = vitesseZ * Mathf.Sin(thisTransform.eulerAngles.y * 0.0174532924f);
-		moveVel.z = vitesseZ * Mathf.Cos(thisTransform.eulerAngles.y * 0.0174532924f);
+		// Forward motion follows the current yaw on X and Z.
+		moveVel.x = vitesseZ * Mathf.Sin(thisTransform.eulerAngles.y * Mathf.Deg2Rad);
+		moveVel.z = vitesseZ * Mathf.Cos(thisTransform.eulerAngles.y * Mathf.Deg2Rad);
 
 		#endregion
 
@@ -167,8 +166,8 @@ public class AiPhysique : MonoBehaviour
 
 
 		// Strafe is perpendicular to forward: (cos, -sin) versus (sin, cos).
-		moveVel.x += vitesseXZ * Mathf.Cos(thisTransform.eulerAngles.y * 0.0174532924f);
-		moveVel.z += -vitesseXZ * Mathf.Sin(thisTransform.eulerAngles.y * 0.0174532924f);
+		moveVel.x += vitesseXZ * Mathf.Cos(thisTransform.eulerAngles.y * Mathf.Deg2Rad);
+		moveVel.z += -vitesseXZ * Mathf.Sin(thisTransform.eulerAngles.y * Mathf.Deg2Rad);
 
 		#endregion
 
@@ -210,7 +209,7 @@ public class AiPhysique : MonoBehaviour
 
 			// An eased turn: R rises from 0 to 180 * makeDemiTour as demiTourCount goes 0 to 180;
 			// it stops at 165 (about 1.45 s at 114 per second), about 173 degrees.
-			float R = 90f*(Mathf.Cos(demiTourCount*0.0174532924f - 3.14159265358979f) + 1)*makeDemiTour;
+			float R = 90f*(Mathf.Cos(demiTourCount*Mathf.Deg2Rad - Mathf.PI) + 1)*makeDemiTour;
 
 			if(demiTourCount>=165)
 			{

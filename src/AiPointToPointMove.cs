@@ -58,7 +58,7 @@ public class AiPointToPointMove : MonoBehaviour
 		}
 
 		// Altitude
-		if ((Mathf.Abs(myParam2Point.distanceY) > distanceAltitudeForDcc) && Mathf.Abs(myParam2Point.distanceY) >= 2f)
+		if ((Mathf.Abs(myParam2Point.distanceY) > distanceAltitudeForDcc) && Mathf.Abs(myParam2Point.distanceY) >= minDistance)
 		{
 			tmpSign = Mathf.Sign(myParam2Point.distanceY);
 			if (physiqueAi.forceY == 0 || Mathf.Sign(physiqueAi.forceY) != tmpSign)

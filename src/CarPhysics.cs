@@ -25,7 +25,7 @@ public class CarPhysics : MonoBehaviour {
 		m_CarControl = GetComponent(typeof(CarControl)) as CarControl;
 
 		myWrite = GameObject.Find ("Main Camera" ).GetComponent (typeof(Write)) as Write ;
-		manageMission = GameObject.Find ("Missions" ).GetComponent< ManageMission >() as ManageMission ;
+		manageMission = GameObject.Find ("Missions" ).GetComponent< ManageMission >() ;
 
 		bodyColor.color = Config.COLORCAR;
 

@@ -20,7 +20,7 @@ public class DemolitionCount : MonoBehaviour {
 
 
 		myWrite = GameObject.Find ("Main Camera" ).GetComponent (typeof(Write)) as Write ;
-		manageMission = GameObject.Find ("Missions" ).GetComponent< ManageMission >() as ManageMission ;
+		manageMission = GameObject.Find ("Missions" ).GetComponent< ManageMission >() ;
 		myWrite.ecrireTopLeft (Msg1 , 0, true);
 	}
 

@@ -25,7 +25,7 @@ public class DodgeMain : MonoBehaviour {
 		Config.currentScore = 0.0f ;
 
 		myWrite = GameObject.Find ("Main Camera" ).GetComponent (typeof(Write)) as Write ;
-		manageMission =  GameObject.Find ("Missions" ).GetComponent< ManageMission >() as ManageMission ;
+		manageMission =  GameObject.Find ("Missions" ).GetComponent< ManageMission >() ;
 
 		myWrite.ecrireTopLeft (Msg1 , 0, true);
 

@@ -15,7 +15,7 @@ public class EndMission : MonoBehaviour {
 	void Start () 
 	{
 		isFin = false ;
-		manageMission = GameObject.Find ("Missions" ).GetComponent< ManageMission >() as ManageMission ;
+		manageMission = GameObject.Find ("Missions" ).GetComponent< ManageMission >() ;
 
 		myWarn = gameObject.GetComponent<Clignote>() ;
 	}

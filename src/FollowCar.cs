@@ -39,7 +39,7 @@ public class FollowCar : MonoBehaviour {
 		myWrite = GameObject.Find ("Main Camera" ).GetComponent (typeof(Write)) as Write ;
 		myWrite.changeTextNotFin () ;
 		myCar = GameObject.Find ("Player" ).transform ; 
-		manageMission = GameObject.Find ("Missions" ).GetComponent< ManageMission >() as ManageMission ;
+		manageMission = GameObject.Find ("Missions" ).GetComponent< ManageMission >() ;
 
 		v2Heli = Vector2.zero ;
 		v2Car = Vector2.zero ;

@@ -217,9 +217,9 @@ public class ManageGUI : MonoBehaviour
 	
 		public void  RefreshBreakTexture ( bool  onoff  ){
 			if (onoff) {
-				guiBreak.texture =(Texture)Break0;
+				guiBreak.texture =Break0;
 			} else {
-				guiBreak.texture =(Texture)Break1;
+				guiBreak.texture =Break1;
 			}
 
 		}

@@ -23,7 +23,7 @@ public class RoadUVs {
 		// The atlas has 4×4 tiles of 0.25 each. For example, STRIPES (6) is column 2, row 1,
 		// giving Left .5 and Up .25.
 		int textxmod = tempType % 4;
-		int textymod = (int)(tempType / 4);
+		int textymod = tempType / 4;
 		float Left = textxmod * texsize;
 		float Right = Left + texsize;
 		float Up = textymod * texsize;

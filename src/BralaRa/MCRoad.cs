@@ -1491,8 +1491,7 @@ namespace BralaRa
 			}
 			else
 			{
-				int smgi=iSegment;
-				posOffset=spineSegs[smgi];
+				posOffset=spineSegs[iSegment];
 
 				spinePos=posOffset;
 				

@@ -61,8 +61,7 @@ namespace BralaRa
 			float  num3=3*(1-dir)*Mathf.Pow(dir,2)*three;
 			float  num4=Mathf.Pow(dir,3)*four;
 			
-			float  onNumber=num1+num2+num3+num4;
-			return onNumber;
+			return num1+num2+num3+num4;
 		}
 		
 		public Vector3 doBezier(float time, Vector3 g1,Vector3 g2,Vector3 g3)
