@@ -301,10 +301,10 @@ public class AIMain : MonoBehaviour
     public void CarDestroy()
     {
         isProcessing = false;
-        DistanceObjectBase comp = GetComponent<DistanceObjectBase>();
-        if (comp != null)
+        DistanceObjectBase distanceObject = GetComponent<DistanceObjectBase>();
+        if (distanceObject != null)
         {
-            comp.restorePosition();
+            distanceObject.restorePosition();
         }
         else
         {

@@ -159,26 +159,26 @@ public class BirdExt : MonoBehaviour {
 				myWrite.ecrireTopLeft("Good Job! The dogs are gone!",2,false);
 				
 				// arrondi au dixieme
-				float value2 = Mathf.Round(mytime * 10f) / 10f;
+				float roundedTime = Mathf.Round(mytime * 10f) / 10f;
 				
 				// Dog mission: time within star2 earns 2 stars, 3 only if no animal was hurt.
-				if (value2 <= Config.currentMISSION.star2 && Config.currentScore == 0) {
+				if (roundedTime <= Config.currentMISSION.star2 && Config.currentScore == 0) {
 					Config.winNbStar = 3; // etoile gagné
-				} else if (value2 <= Config.currentMISSION.star2) {
+				} else if (roundedTime <= Config.currentMISSION.star2) {
 					Config.winNbStar = 2; // etoile gagné
 				} else {
 					Config.winNbStar = 1; // etoile gagné
 				}
 				
-				Config.winScore = value2.ToString("F1");				
+				Config.winScore = roundedTime.ToString("F1");				
 			} else {
 				myWrite.ecrireTopLeft("Good !! The Sheep are in the farm",2,false);
 				// Sheep mission: the number of hurt sheep is the score, lower is better.
-				float value2 = Config.currentScore;
+				float nbHurt = Config.currentScore;
 				
-				if (value2 <= Config.currentMISSION.star3) {
+				if (nbHurt <= Config.currentMISSION.star3) {
 					Config.winNbStar = 3; // etoile gagné
-				} else if (value2 <= Config.currentMISSION.star2) {
+				} else if (nbHurt <= Config.currentMISSION.star2) {
 					Config.winNbStar = 2; // etoile gagné
 				} else {
 					Config.winNbStar = 1; // etoile gagné

@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class CheckWarn : MonoBehaviour {
 	
-	private Material thisRenderer;
+	private Material thisMaterial;
 	private Color color2;
 	public CheckWarn nextCheck;
 	public CheckWarn previousCheck;
@@ -29,15 +29,15 @@ public class CheckWarn : MonoBehaviour {
 	private void Awake () {
 		// Colour shown while the checkpoint is the current target; color2 is fully transparent.
 		colorPerso=new Color(0, 0.29803923f, 1, 0.5686275f);
-		thisRenderer = renderer.material;		
+		thisMaterial = renderer.material;		
 		DelayedSetup();
 		color2 = new Color (0, 0, 0, 0);
-		thisRenderer.color=color2;
+		thisMaterial.color=color2;
 		// When only TilingY differs from 1 the texture scale is left untouched.
 		if(TilingX!=1 && TilingY!=1){
-			thisRenderer.SetTextureScale ("_MainTex", new Vector2 (TilingX, TilingY));
+			thisMaterial.SetTextureScale ("_MainTex", new Vector2 (TilingX, TilingY));
 		}else if (TilingX !=1 ){
-			thisRenderer.SetTextureScale ("_MainTex", new Vector2 (TilingX, 2));
+			thisMaterial.SetTextureScale ("_MainTex", new Vector2 (TilingX, 2));
 		}
 		// Hides the checkpoint at start unless StayActive; the mission then shows only the current
 		// one.
@@ -61,7 +61,7 @@ public class CheckWarn : MonoBehaviour {
 
 	public void stopClignote () {
 		isActive=false;
-		if(StayActive)thisRenderer.color=color2;
+		if(StayActive)thisMaterial.color=color2;
 		else {
 			gameObject.SetActive(false);
 		}
@@ -70,7 +70,7 @@ public class CheckWarn : MonoBehaviour {
 	public void startClignote () {
 		isActive=true;
 		gameObject.SetActive(true);
-		thisRenderer.color=colorPerso;
+		thisMaterial.color=colorPerso;
 	}
 	
     private void OnTriggerEnter (Collider check) {

@@ -3,7 +3,7 @@ using UnityEngine;
 public class FallBridge : MonoBehaviour {
 
 	
-	private DodgeMain myCheckmain ;	
+	private DodgeMain myDodgeMain ;	
 	private SanglierMain mySanglierMain ;	
 	private BirdExt myBirdExt ;	
 	private ParcoursMain myParcoursMain ;	
@@ -13,7 +13,7 @@ public class FallBridge : MonoBehaviour {
 	/// </summary>
 	void Awake () {
 		
-		myCheckmain = GameObject.Find ("Mission" ).GetComponent (typeof(DodgeMain)) as DodgeMain ;
+		myDodgeMain = GameObject.Find ("Mission" ).GetComponent (typeof(DodgeMain)) as DodgeMain ;
 		mySanglierMain = GameObject.Find ("Mission" ).GetComponent (typeof(SanglierMain)) as SanglierMain ;
 		myBirdExt = GameObject.Find ("Mission" ).GetComponent (typeof(BirdExt)) as BirdExt ;
 
@@ -31,8 +31,8 @@ public class FallBridge : MonoBehaviour {
 		// told it failed.
 		if ( check.gameObject.layer == 8 )
 		{
-			if ( myCheckmain != null )
-				myCheckmain.MissionFailed () ;
+			if ( myDodgeMain != null )
+				myDodgeMain.MissionFailed () ;
 
 			if ( mySanglierMain != null )
 				mySanglierMain.missionFAILED (true) ;

@@ -218,17 +218,17 @@ public class FollowMeCopter : MonoBehaviour {
 		_stillScoring = false;
 		myWrite.ecrireTopLeft(Msg10,0,false);
 		
-		float ff = maxDistance;
+		float score = maxDistance;
 		// Thresholds are upper bounds: a maxDistance at or below star3 gives 3 stars, at or below
 		// star2 gives 2.
-		if (ff <= Config.currentMISSION.star3) {
+		if (score <= Config.currentMISSION.star3) {
 			Config.winNbStar = 3; // nb etoile gagné
-		} else if (ff <= Config.currentMISSION.star2) {
+		} else if (score <= Config.currentMISSION.star2) {
 			Config.winNbStar = 2; // nb etoile gagné
 		} else {
 			Config.winNbStar = 1; // nb etoile gagné
 		}
-		Config.winScore = ff.ToString("F1");
+		Config.winScore = score.ToString("F1");
 		myWrite.changeTextFin();
 	}
 	

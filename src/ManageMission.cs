@@ -252,13 +252,13 @@ public class ManageMission : MonoBehaviour
     /// </summary>
     public void onClickAbortMission()
     {
-        bool b = false;
+        bool handled = false;
         //clearmission
         if (Config.MissionStep != 0)
         {
             this.SpawnCar(currentMissionStart, false);
             this.ClearMission();
-            b = true;
+            handled = true;
         }
 
         if ((Config.Step == 8) || (Config.Step == 6))
@@ -272,10 +272,10 @@ public class ManageMission : MonoBehaviour
             Config.showGUI = true;
             // Waits for the throttle: the cleared mission still runs its Update until the frame ends.
             Config.Step = RaceStep.WaitPlayer;
-            b = true;
+            handled = true;
         }
 
-        if (!b)
+        if (!handled)
         {
             this.SpawnCar(null, false);
         }

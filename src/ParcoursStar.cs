@@ -6,17 +6,17 @@ using UnityEngine;
 public class ParcoursStar : MonoBehaviour {
 
 	
-	private ParcoursMain myWaterLand;
+	private ParcoursMain myMission;
 
 	private void Start () {
 			// The ParcoursMain must sit on the direct parent of this star.
-			myWaterLand=transform.parent.GetComponent(typeof(ParcoursMain)) as ParcoursMain;
+			myMission=transform.parent.GetComponent(typeof(ParcoursMain)) as ParcoursMain;
 	}
 
 	void OnTriggerEnter (Collider check) {
 		if(check.gameObject.layer==8)	{
 			gameObject.SetActive(false);
-			myWaterLand.getStar();
+			myMission.getStar();
 		}
 	}
 }

@@ -42,7 +42,7 @@ public class RaceCheckpoint : MonoBehaviour {
 	private void Update () {
 		if(Config.Step!=RaceStep.Playing)return;
 		int nbTour=(int)Config.currentScore;
-		int nbAiBehindPlayer=0;
+		int nbAiAheadOfPlayer=0;
 		// Distances are measured in the horizontal plane only, ignoring height.
 		float distancePlayer=Vector2.Distance(new Vector2(myPlayer.position.x,myPlayer.position.z) ,new Vector2(currentCheck.transform.position.x ,currentCheck.transform.position.z));		
 		bool isTheLastone=true;
@@ -54,13 +54,13 @@ public class RaceCheckpoint : MonoBehaviour {
 				if(currentCheck.previousCheck!=null && !currentCheck.previousCheck.AIPassCheckByTour[nbTour].listAiCar.Contains(ai))continue; //AI is behind the previous CheckPoint pas un concurrent
 				float distanceAi=Vector2.Distance(new Vector2(ai.transform.position.x ,ai.transform.position.z),new Vector2(currentCheck.transform.position.x ,currentCheck.transform.position.z));
 				if(distanceAi<distancePlayer){
-					nbAiBehindPlayer++;
+					nbAiAheadOfPlayer++;
 				}
 			}
 		}
 		// Position is AIs already through this checkpoint on this lap plus those ahead, plus one;
 		// e.g. 1 through and 1 ahead gives 3rd.
-		Config.currentScore2=currentCheck.AIPassCheckByTour[nbTour].listAiCar.Count+nbAiBehindPlayer+1;
+		Config.currentScore2=currentCheck.AIPassCheckByTour[nbTour].listAiCar.Count+nbAiAheadOfPlayer+1;
 		// When every AI has reached the goal while the player is still racing, the player is last
 		// and loses.
 		if(isTheLastone)missionFailed();
@@ -84,15 +84,15 @@ public class RaceCheckpoint : MonoBehaviour {
 		}else{ //GAME WON
 			// Starts from opt2 AI cars and subtracts those still racing, so the result counts AIs
 			// that finished before the player.
-			int aiNotFinnished=(int)Config.currentMISSION.opt2;
+			int aiFinished=(int)Config.currentMISSION.opt2;
 			foreach (AIMain ai in AIcars){
-				if(!ai.isGoal)aiNotFinnished--;
+				if(!ai.isGoal)aiFinished--;
 			}
 			// Fewer AIs ahead is better: star3 and star2 are maximum counts.
-			if(aiNotFinnished<=Config.currentMISSION.star3)Config.winNbStar=3;
-			else if (aiNotFinnished<=Config.currentMISSION.star2)Config.winNbStar=2;
+			if(aiFinished<=Config.currentMISSION.star3)Config.winNbStar=3;
+			else if (aiFinished<=Config.currentMISSION.star2)Config.winNbStar=2;
 			else Config.winNbStar=1;
-			Config.winScore=aiNotFinnished.ToString();
+			Config.winScore=aiFinished.ToString();
 			manageMission.WinMission();
 		}
 	}

@@ -47,9 +47,9 @@ public class RoadUVs {
 		if (splitRoad == 1) {
 			float width = Right - Left;
 			Left = Left + width * .5f;
-			float left = Left;
+			float temp = Left;
 			Left = Right;
-			Right = left;
+			Right = temp;
 		}
 		//if the side is twisted, flip the left and right side
 		if (reverse) {

@@ -119,17 +119,17 @@ public class SanglierOne : MonoBehaviour {
 			// Rot
 			if (typeTurnCircle)
 			{
-				Vector3 tmpPos = thisTransform.eulerAngles;
-				tmpPos.y += accRot;
-				thisRigidbody.MoveRotation(Quaternion.Euler(tmpPos));
+				Vector3 tmpAngle = thisTransform.eulerAngles;
+				tmpAngle.y += accRot;
+				thisRigidbody.MoveRotation(Quaternion.Euler(tmpAngle));
 			}
 			else if (typeTurnZigZag)
 			{
-				Vector3 tmpPos = thisTransform.eulerAngles;
+				Vector3 tmpAngle = thisTransform.eulerAngles;
 				// Adds a sine-shaped yaw each step, so the heading swings back and forth; accRot
 				// sets the rate and aRot the size.
-				tmpPos.y += Mathf.Sin(Time.time * accRot) * aRot;
-				thisRigidbody.MoveRotation(Quaternion.Euler(tmpPos));
+				tmpAngle.y += Mathf.Sin(Time.time * accRot) * aRot;
+				thisRigidbody.MoveRotation(Quaternion.Euler(tmpAngle));
 			}
 		}
 	}

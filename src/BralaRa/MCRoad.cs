@@ -1894,29 +1894,29 @@ namespace BralaRa
 					// The first and last point of each tunnel line are pushed along the line by
 					// the Z offsets, so tunnels can stick out past, or stop short of, the road
 					// ends. This needs at least two rows.
-					Vector3 vector=tunnelStrips[n][0]-tunnelStrips[n][1];
+					Vector3 edge=tunnelStrips[n][0]-tunnelStrips[n][1];
 
-					distance=vector.magnitude;
-					vector=vector.normalized*(distance+tunnelOffsetStartZInner);
-					tunnelStrips[n][0]=tunnelStrips[n][1]+vector;
+					distance=edge.magnitude;
+					edge=edge.normalized*(distance+tunnelOffsetStartZInner);
+					tunnelStrips[n][0]=tunnelStrips[n][1]+edge;
 
-					vector=tunnelStripsOuter[n][0]-tunnelStripsOuter[n][1];
-					distance=vector.magnitude;
-					vector=vector.normalized*(distance+tunnelOffsetStartZOuter);
-					tunnelStripsOuter[n][0]=tunnelStripsOuter[n][1]+vector;
+					edge=tunnelStripsOuter[n][0]-tunnelStripsOuter[n][1];
+					distance=edge.magnitude;
+					edge=edge.normalized*(distance+tunnelOffsetStartZOuter);
+					tunnelStripsOuter[n][0]=tunnelStripsOuter[n][1]+edge;
 
 					int lastPointA=tunnelStrips[n].Count-1;
 					int secondLastPointA=lastPointA-1;
-					vector=tunnelStrips[n][lastPointA]-tunnelStrips[n][secondLastPointA];
+					edge=tunnelStrips[n][lastPointA]-tunnelStrips[n][secondLastPointA];
 					
-					distance=vector.magnitude;
-					vector=vector.normalized*(distance+tunnelOffsetEndZInner);
-					tunnelStrips[n][lastPointA]=tunnelStrips[n][secondLastPointA]+vector;
+					distance=edge.magnitude;
+					edge=edge.normalized*(distance+tunnelOffsetEndZInner);
+					tunnelStrips[n][lastPointA]=tunnelStrips[n][secondLastPointA]+edge;
 					
-					vector=tunnelStripsOuter[n][lastPointA]-tunnelStripsOuter[n][secondLastPointA];
-					distance=vector.magnitude;
-					vector=vector.normalized*(distance+tunnelOffsetEndZOuter);
-					tunnelStripsOuter[n][lastPointA]=tunnelStripsOuter[n][secondLastPointA]+vector;
+					edge=tunnelStripsOuter[n][lastPointA]-tunnelStripsOuter[n][secondLastPointA];
+					distance=edge.magnitude;
+					edge=edge.normalized*(distance+tunnelOffsetEndZOuter);
+					tunnelStripsOuter[n][lastPointA]=tunnelStripsOuter[n][secondLastPointA]+edge;
 
 				}
 			}

@@ -54,12 +54,12 @@ namespace BralaRa
 		/// The standard Bernstein cubic: weights (1-t)^3, 3(1-t)^2 t, 3(1-t)t^2 and t^3 always sum
 		/// to 1, so t=0 gives one and t=1 gives four.
 		/// </summary>
-		float DoCubic(float dir, float one, float two, float three, float four)
+		float DoCubic(float t, float one, float two, float three, float four)
 		{
-			float  num1=Mathf.Pow((1-dir),3)*one;
-			float  num2=3*Mathf.Pow((1-dir),2)*dir*two;
-			float  num3=3*(1-dir)*Mathf.Pow(dir,2)*three;
-			float  num4=Mathf.Pow(dir,3)*four;
+			float  num1=Mathf.Pow((1-t),3)*one;
+			float  num2=3*Mathf.Pow((1-t),2)*t*two;
+			float  num3=3*(1-t)*Mathf.Pow(t,2)*three;
+			float  num4=Mathf.Pow(t,3)*four;
 			
 			return num1+num2+num3+num4;
 		}
