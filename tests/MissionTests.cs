@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 5 to 10: each mission prefab is built the way its scripts find their objects, then played
+// Each mission prefab is built the way its scripts find their objects, then played
 // from its start point through the lifecycle, with the car moved and the contacts delivered.
 public class MissionTests : GameTest
 {

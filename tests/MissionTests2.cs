@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 11 to 16: the mission prefabs are built here the way their scripts find their objects and
+// The mission prefabs are built here the way their scripts find their objects and
 // played through the lifecycle in the example's scene, with the contacts a player would cause.
 public class MissionTests2 : GameTest
 {
