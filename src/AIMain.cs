@@ -62,25 +62,25 @@ public class AIMain : MonoBehaviour
             if (logMe) Debug.Log("B");
 
 
-            if (Config.currentMISSION.Type == 25)
+            if (Config.currentMISSION.Type == OneMission.TAIL2)
             {
                 if (logMe) Debug.Log("C");
                 myNoEscape = (NoescapeMain) GameObject.Find("Mission").GetComponent(typeof(NoescapeMain));
             }
 
-            if (Config.currentMISSION.Type == 29)
+            if (Config.currentMISSION.Type == OneMission.DODGE_THE_RACERS)
             {
                 if (logMe) Debug.Log("D");
                 myDodge = (DodgeMain) GameObject.Find("Mission").GetComponent(typeof(DodgeMain));
             }
 
-            if (Config.currentMISSION.Type == 32)
+            if (Config.currentMISSION.Type == OneMission.STICHING_OPERATION)
             {
                 if (logMe) Debug.Log("E");
                 myRadar = GameObject.Find("Mission").GetComponent<RadarMain>();
             }
 
-            if (Config.currentMISSION.Type == 8)
+            if (Config.currentMISSION.Type == OneMission.FOLLOW1)
             {
                 if (logMe) Debug.Log("F");
                 myFollow = GameObject.Find("Mission").GetComponent<FollowCar>();
@@ -285,12 +285,12 @@ public class AIMain : MonoBehaviour
         {
             CarDestroy();
         }
-        else if (Config.currentMISSION.Type == 29 && check.gameObject.layer == 8) // Dodge with TimeSlow
+        else if (Config.currentMISSION.Type == OneMission.DODGE_THE_RACERS && check.gameObject.layer == 8) // Dodge with TimeSlow
         {
             if (myDodge != null)
                 myDodge.CollisionAi(this);
         }
-        else if (Config.currentMISSION.Type == 8 && DontHit && check.gameObject.layer == 8 && myFollow != null)
+        else if (Config.currentMISSION.Type == OneMission.FOLLOW1 && DontHit && check.gameObject.layer == 8 && myFollow != null)
         {
             myFollow.CollisionAi();
         }

@@ -26,7 +26,7 @@ public class CheckMain : MonoBehaviour {
 		currentCheck=firstCheck;
 		if(GameObject.Find("EndMission")) myWarn=GameObject.Find("EndMission").GetComponent(typeof(Clignote)) as Clignote;
 		myWrite=GameObject.Find("Main Camera").GetComponent(typeof(Write)) as Write;
-		if(Config.currentMISSION.Type==5)isCheckpointMainMission=true;
+		if(Config.currentMISSION.Type==OneMission.SPRINT1)isCheckpointMainMission=true;
 	}
     private void Start () {
 		currentCheck.startClignote();

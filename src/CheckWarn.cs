@@ -55,8 +55,8 @@ public class CheckWarn : MonoBehaviour {
 	
 	public void DelayedSetup () {	
 		// Finds the owning mission by type, so the type must be set before this Awake runs.
-		if(Config.currentMISSION.Type==5)myCheckmain=GameObject.Find("Mission").GetComponent<CheckMain>();
-		else if(Config.currentMISSION.Type==24)myRace=transform.parent.GetComponent(typeof(RaceCheckpoint)) as RaceCheckpoint;
+		if(Config.currentMISSION.Type==OneMission.SPRINT1)myCheckmain=GameObject.Find("Mission").GetComponent<CheckMain>();
+		else if(Config.currentMISSION.Type==OneMission.STREET_RACE)myRace=transform.parent.GetComponent(typeof(RaceCheckpoint)) as RaceCheckpoint;
 	}
 
 	public void stopClignote () {
@@ -76,8 +76,8 @@ public class CheckWarn : MonoBehaviour {
     private void OnTriggerEnter (Collider check) {
 		// Layer 8 is the player car; it only counts while this checkpoint is active.
 		if(isActive && check.gameObject.layer==8){ 
-			if(Config.currentMISSION.Type==5)myCheckmain.validCheckPoint();
-			else if(Config.currentMISSION.Type==24)myRace.validCheckPoint();
+			if(Config.currentMISSION.Type==OneMission.SPRINT1)myCheckmain.validCheckPoint();
+			else if(Config.currentMISSION.Type==OneMission.STREET_RACE)myRace.validCheckPoint();
 		}
 		else if (check.gameObject.layer==12 ){ //IA Car
 				AIMain ai=check.transform.parent.parent.GetComponent<AIMain> ();

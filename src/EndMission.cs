@@ -51,11 +51,11 @@ public class EndMission : MonoBehaviour {
 		{
 			GameObject.Find ("Mission" ).GetComponent<ParkingMain>().MissionOK() ;
 		}
-		else if ( Config.currentMISSION.Type == 27 )
+		else if ( Config.currentMISSION.Type == OneMission.FALL_OR_NOT1 )
 		{
 			GameObject.Find ("Mission" ).GetComponent<SanglierMain>().MissionOK() ;
 		}
-		else if ( Config.currentMISSION.Type == 22 )
+		else if ( Config.currentMISSION.Type == OneMission.OBSTACLE_COURSE1 )
 		{
 			GameObject.Find ("Mission" ).GetComponent<ParcoursMain>().MissionOK() ;
 		}
@@ -63,12 +63,12 @@ public class EndMission : MonoBehaviour {
 		{
 			GameObject.Find ("Mission" ).GetComponent<DemolitionCount>().MissionOK() ;
 		}
-		else if ( Config.currentMISSION.Type == 29 )
+		else if ( Config.currentMISSION.Type == OneMission.DODGE_THE_RACERS )
 		{
 			
 			GameObject.Find ("Mission" ).GetComponent<DodgeMain>().MissionOK() ;
 		}
-		else if ( Config.currentMISSION.Type == 8 )
+		else if ( Config.currentMISSION.Type == OneMission.FOLLOW1 )
 		{
 			
 			GameObject.Find ("AI" ).GetComponent<FollowMeCopter>().forceFinish() ;

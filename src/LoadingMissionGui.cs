@@ -173,11 +173,11 @@ public class LoadingMissionGui : MonoBehaviour {
 				
 				// These mission type and opt1 pairs have a no-contact goal for the third star
 				// instead of a numeric threshold.
-				if (Config.currentMISSION.Type == 5 && Config.currentMISSION.opt1 == 0) {
+				if (Config.currentMISSION.Type == OneMission.SPRINT1 && Config.currentMISSION.opt1 == 0) {
 					goalScore3.text = ": No Cones touched";
-				} else if (Config.currentMISSION.Type == 5 && Config.currentMISSION.opt1 == 1) {
+				} else if (Config.currentMISSION.Type == OneMission.SPRINT1 && Config.currentMISSION.opt1 == 1) {
 					goalScore3.text = ": No Grass touched";
-				} else if (Config.currentMISSION.Type == 19 && Config.currentMISSION.opt1 == 1) {
+				} else if (Config.currentMISSION.Type == OneMission.GUARD_DOG && Config.currentMISSION.opt1 == 1) {
 					goalScore3.text = ": Don't hurt the wolves";
 				} else {			
 					goalScore3.text = ": " + Config.currentMISSION.starmsg + " " + Config.currentMISSION.starsigne3 + " " + Config.currentMISSION.star3 + " " + Config.currentMISSION.starunite;

@@ -98,7 +98,7 @@ public class Write : MonoBehaviour {
 		radarAlert = false;
 		
 		// The wrong-way alert is turned on only for mission type 24.
-		if (Config.currentMISSION.Type == 24)
+		if (Config.currentMISSION.Type == OneMission.STREET_RACE)
 		{
 			radarAlert = true;
 		}
@@ -366,7 +366,7 @@ public class Write : MonoBehaviour {
 					switch (Config.currentMISSION.Type)
 					{
 					
-					case 5: 
+					case OneMission.SPRINT1: 
 					
 						writeLeft = "Time : " + Config.winScore + " sec";
 						
@@ -410,32 +410,32 @@ public class Write : MonoBehaviour {
 						writeLeft = "Stars collected: " + Config.currentScore + " / 2";
 					break;
 					
-					case 32:
+					case OneMission.STICHING_OPERATION:
 						writeLeft = "Stars collected: " + Config.currentScore + " / 2";
 						writeLeft2 = "Arrest progression : " + Config.currentScore2 + "%";
 					break;
 					
-					case 22:
+					case OneMission.OBSTACLE_COURSE1:
 						writeLeft = "Stars collected: " + Config.currentScore + " / 2";
 					break;
 					
-					case 25 : 
+					case OneMission.TAIL2 : 
 					
 						writeLeft = "Gangsters Crashed: " + Config.currentScore.ToString() + " / 3";
 					break;
 					
-					case 24 : 
+					case OneMission.STREET_RACE : 
 					
 						writeLeft = "Position : " + Utils.NbToPos(Mathf.FloorToInt(Config.currentScore2));
 					break;
 					
-					case 29 : 
+					case OneMission.DODGE_THE_RACERS : 
 					
 						writeLeft = "Collision Cars : " + Config.currentScore.ToString() + string.Empty;
 					break;
 					
 					// wolf
-					case 19 : 
+					case OneMission.GUARD_DOG : 
 						
 						if (Config.currentScore2 > 0)
 						{
@@ -458,20 +458,20 @@ public class Write : MonoBehaviour {
 						writeLeft = "Exploded things : " + Config.currentScore.ToString() + " / 9";
 					break;
 					
-					case 27 : 
+					case OneMission.FALL_OR_NOT1 : 
 						
 						writeLeft = "Time Left : " + Config.winScore + " sec";
 						writeLeft2 = "Animals down : " + Config.currentScore;
 						
 					break;
 					
-					case 31 : 
+					case OneMission.INITIAL_RESPONDER : 
 						writeLeft = "Time Left : " + Config.winScore + " sec";
 						writeLeft2 = "Car Accident : " + Config.currentScore.ToString() + " m";
 					break;
 					
 					
-					case 8 : 
+					case OneMission.FOLLOW1 : 
 						
 						if (isFin == false && Config.currentScore != -1f)
 						{
